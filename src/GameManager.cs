@@ -272,8 +272,7 @@ public class GameManager : MonoBehaviour {
 	public void EndGame(int money, int dist, string loseType) {	//This function ends our game.
 
 		deathLabel.text = loseType;
-		// The end label always shows 1000m as the goal, whatever the current level target is.
-		endDistanceLabel.text = dist.ToString() + "m out of 1000m";
+		endDistanceLabel.text = dist.ToString() + "m out of " + targetDistance + "m";
 		endCoinLabel.text = "+" + coins.ToString() + " COINS";
 		
 		StartCoroutine("Finish");						//Start our Finish function.
