@@ -9,9 +9,9 @@ public class CarControl : MonoBehaviour {
 	public Color dirtColor;
 	public bool isReady = true;
 	public float petrolValue = 100;	//0 to 100, shown by the fuel guage.
-	public float petrolPerSecond = 2.5f;
-	public float baseSpeed = 10f;
-	public float speedPerLevel = 2f;
+	float petrolPerSecond = 2.5f;
+	float baseSpeed = 10f;
+	float speedPerLevel = 2f;
 
 	public int engineLevel = 1;
 	public int tyreLevel = 1;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's value types and static services (vectors, colours, Mathf, Time, Input, Application, Debug); no device is reached.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine
@@ -121,7 +122,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly System.Collections.Generic.HashSet<KeyCode> keys = new System.Collections.Generic.HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		internal static bool mouseDown;
 
 		public static Vector3 mousePosition { get; internal set; }
