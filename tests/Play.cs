@@ -17,7 +17,6 @@ public abstract class Play
 	protected Play ()
 	{
 		Console.SetOut(output);
-		Host.Reset();
 		PlayerPrefs.DeleteAll();
 		Start();
 	}
