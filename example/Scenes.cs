@@ -193,7 +193,9 @@ public static class Scenes
 		spawner.easyGrounds = Grounds("Easy");
 		spawner.medGrounds = Grounds("Medium");
 		spawner.qHardGrounds = Grounds("QuiteHard");
-		spawner.numberOfPieces = new int[] { 3, 3, 3, 0, 0, 0 };
+		spawner.hardGrounds = Grounds("Hard");
+		spawner.vHardGrounds = Grounds("VeryHard");
+		spawner.numberOfPieces = new int[] { 2, 2, 2, 2, 2, 0 };
 		GameObject bridge = new GameObject("Bridge");
 		BridgeSet bridgeSet = bridge.AddComponent<BridgeSet>();
 		bridgeSet.leftJoint = bridge.AddComponent<HingeJoint2D>();

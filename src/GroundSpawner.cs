@@ -75,6 +75,12 @@ public class GroundSpawner : MonoBehaviour
 			} else if (curLevel == 2)
 			{
 				ShuffleArray<GameObject>(qHardGrounds);
+			} else if (curLevel == 3)
+			{
+				ShuffleArray<GameObject>(hardGrounds);
+			} else if (curLevel == 4)
+			{
+				ShuffleArray<GameObject>(vHardGrounds);
 			}
 			// Restarting the index with each tier keeps groundIndex within the freshly shuffled
 			// array, provided numberOfPieces for the tier is no larger than that array.
@@ -116,6 +122,12 @@ public class GroundSpawner : MonoBehaviour
 		} else if (curLevel == 2)
 		{
 			SpawnQHard();
+		} else if (curLevel == 3)
+		{
+			SpawnFrom(hardGrounds);
+		} else if (curLevel == 4)
+		{
+			SpawnFrom(vHardGrounds);
 		}
 		curpieceCount -= 1;
 		// Keeps at most the last four pieces in the list so NewSpawn compares against recent ones;
@@ -175,6 +187,27 @@ public class GroundSpawner : MonoBehaviour
 	void SpawnQHard()
 	{
 		curGround = Instantiate(qHardGrounds[groundIndex], spawnPos, Quaternion.identity) as GameObject;
+		availableGrounds.Add(curGround);
+		Transform endPointTransform = curGround.transform.FindChild("EndPoint");
+		GameObject endPoint = endPointTransform != null ? endPointTransform.gameObject : null;
+		if (endPoint != null)
+		{
+			endPoint.transform.parent = null;
+			Instantiate(bridge, new Vector3(endPoint.transform.position.x + bridgeOffset.x, -0.5044575f, 0), Quaternion.identity);
+			spawnPos.x = endPoint.transform.position.x + groundDistance;
+			Destroy(endPoint);
+		} else
+		{
+			Debug.LogError("No End Point was found for " + curGround.name);
+		}
+
+		canSpawn = true;
+		groundIndex += 1;
+	}
+
+	void SpawnFrom(GameObject[] grounds)
+	{
+		curGround = Instantiate(grounds[groundIndex], spawnPos, Quaternion.identity) as GameObject;
 		availableGrounds.Add(curGround);
 		Transform endPointTransform = curGround.transform.FindChild("EndPoint");
 		GameObject endPoint = endPointTransform != null ? endPointTransform.gameObject : null;

@@ -77,8 +77,8 @@ public class GroundSpawnerRules : Play
 	[Fact]
 	public void TiersMoveOnWhenTheirCountRunsOutAndStayWhenTheNextIsEmpty ()
 	{
-		Do("click CarNext", "click StageNext", "click Play", "hold Gas", "wait 31");
-		Assert.Equal(new[] { "Easy", "Easy", "Easy", "Medium", "Medium", "Medium", "QuiteHard", "QuiteHard", "QuiteHard", "QuiteHard" }, Pieces());
+		Do("click CarNext", "click StageNext", "click Play", "hold Gas", "wait 34");
+		Assert.Equal(new[] { "Easy", "Easy", "Medium", "Medium", "QuiteHard", "QuiteHard", "Hard", "Hard", "VeryHard", "VeryHard", "VeryHard" }, Pieces());
 	}
 
 	[Fact]
