@@ -1,9 +1,5 @@
-#region
-
 using System.Collections;
 using UnityEngine;
-
-#endregion
 
 [AddComponentMenu("NGUI/Interaction/Center Scroll View on Click")]
 public class UICenterOnClick : MonoBehaviour
@@ -52,7 +48,7 @@ public class UICenterOnClick : MonoBehaviour
                 var scrollView = panel.GetComponent<UIScrollView>();
                 // Negating the child's panel-local position moves the child to the panel origin,
                 // e.g. a child at (120, -40) gives (-120, 40).
-                var targetPos = (Vector3) (-panel.cachedTransform.InverseTransformPoint(transform.position));
+                var targetPos = -panel.cachedTransform.InverseTransformPoint(transform.position);
 
                 // Locked axes keep their current position, so the spring moves only along
                 // scrollable ones.
