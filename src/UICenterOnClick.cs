@@ -11,10 +11,10 @@ public class UICenterOnClick : MonoBehaviour
     private void Start()
     {
         if (centerOnStart)
-            StartCoroutine("Cent");
+            StartCoroutine("CenterAfterDelay");
     }
 
-    private IEnumerator Cent()
+    private IEnumerator CenterAfterDelay()
     {
         if (scrollView != null)
         {
