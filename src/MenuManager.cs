@@ -223,8 +223,8 @@ public class MenuManager : MonoBehaviour
 			LoadUpgrade();
 		} else
 		{
-			// The curCost shown to confirmPurchase is set by CanAfford2 only when it returns true.
-			if (CanAfford2())
+			// The curCost shown to confirmPurchase is set by CanAffordStage only when it returns true.
+			if (CanAffordStage())
 			{
 				confirmPurchase.Open(selectedStage.name, "Are you sure you want to purchase this stage for " + curCost, curCost, coins);
 			} else
@@ -238,32 +238,32 @@ public class MenuManager : MonoBehaviour
 
 	public void LoadUpgrade()
 	{
-		string temArray = string.Empty;
+		string prices = string.Empty;
 
 		if (selectedCar.name == "Car")
 		{
-			temArray = carPrices;
+			prices = carPrices;
 		} else if (selectedCar.name == "SUV")
 		{
-			temArray = suvPrices;
+			prices = suvPrices;
 		} else if (selectedCar.name == "Truck")
 		{
-			temArray = truckPrices;
+			prices = truckPrices;
 		} else if (selectedCar.name == "PickUp")
 		{
-			temArray = pickupPrices;
+			prices = pickupPrices;
 		} else if (selectedCar.name == "School Bus")
 		{
-			temArray = busPrices;
+			prices = busPrices;
 		} else if (selectedCar.name == "Tank")
 		{
-			temArray = tankPrices;
+			prices = tankPrices;
 		}
 
 		for (int i = 0; i < upgradeItems.Length; i++)
 		{
 
-			upgradeItems[i].LoadData(selectedCar.name, temArray, coins);
+			upgradeItems[i].LoadData(selectedCar.name, prices, coins);
 		}
 	}
 
@@ -408,7 +408,7 @@ public class MenuManager : MonoBehaviour
 		return false;
 	}
 
-	bool CanAfford2()
+	bool CanAffordStage()
 	{
 		if (selectedStage.name == "Snow")
 		{
