@@ -324,10 +324,10 @@ public class UpgradeItem : MonoBehaviour {
         // stays at 0 or above.
         level = Mathf.Clamp(level, 1, 10);
 
-        StartCoroutine(Fix(item, level));
+        StartCoroutine(ApplyUpgrade(item, level));
     }
 
-    IEnumerator Fix(string item, int level)
+    IEnumerator ApplyUpgrade(string item, int level)
     {
         //Check what kind of Upgrade the user paid for, and increment the appropriate type
         if (item == vehicleName + enginePref)
