@@ -227,14 +227,13 @@ public class GroundSpawner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The type parameter named GameObject hides UnityEngine.GameObject, so this works for any
-	/// array. Range(0, i) with ints excludes i, so an element never stays in place; with arr =
-	/// {a,b}, r is always 0 and the result is {b,a}.
+	/// Range(0, i) with ints excludes i, so an element never stays in place; with arr = {a,b}, r
+	/// is always 0 and the result is {b,a}.
 	/// </summary>
-	public static void ShuffleArray<GameObject>(GameObject[] arr) {
+	public static void ShuffleArray<T>(T[] arr) {
 		for (int i = arr.Length - 1; i > 0; i--) {
 			int r = UnityEngine.Random.Range(0, i);
-			GameObject tmp = arr[i];
+			T tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;
 		}
