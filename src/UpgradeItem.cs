@@ -224,8 +224,8 @@ public class UpgradeItem : MonoBehaviour {
 
         for (int i = 0; i < levels.Length; i++)
         {
-            // The price is the entry at index level-1. With the list above, level 2 costs 250. The
-            // list needs at least as many entries as the highest saved level, or this line throws.
+            // The price is the entry at index level-1. The list needs at least as many entries as
+            // the highest saved level, or this line throws.
             mainPrices[i] = allPrices[levels[i]-1];
         }
 
